@@ -1,0 +1,126 @@
+using System;
+using Microsoft.Office.Interop.Outlook;
+using System.Text.RegularExpressions;
+
+namespace SkypeToMail
+{
+    class OutlookInterface
+    {
+        public static bool init()
+        {
+
+            bool valid = false;
+
+            MAPIFolder inbox = getInbox();
+
+            if (inbox.Items.Count > 0)
+            {
+                //get the last message and read its body
+                MailItem newMail = (MailItem)inbox.Items.GetLast();
+                string body = newMail.Body;
+                valid = true;
+
+            }
+
+            return valid;
+        }
+
+        public static void checkReplies()
+        {
+            MAPIFolder inbox = getInbox();
+            if (inbox.UnReadItemCount == 0)
+            {
+                return;
+            }
+
+            Regex regex = constructUsernameRegex();
+
+            Regex doubleCrRegex = constructDoubleCrRegex();
+
+            string filter = "[UnRead] = True";
+            Items unreadItems = inbox.Items.Restrict(filter);
+            foreach (object item in unreadItems)
+            {
+                MailItem mailItem = null;
+                try
+                {
+                    mailItem = (MailItem)item;
+                }
+                catch (InvalidCastException) { continue; }
+
+                if (mailItem.Subject != null)
+                {
+                    Match m = regex.Match(mailItem.Subject);
+                    if (m.Success)
+                    {
+                        string username = m.Groups[1].Value;
+                        string body = mailItem.Body;
+                        string[] sBody = doubleCrRegex.Split(body);
+                        SkypeInterface.skype.SendMessage(username, sBody[0]);
+                        mailItem.UnRead = false;
+                    }
+                }
+            }
+        }
+
+        private static Regex constructUsernameRegex()
+        {
+            RegexOptions options = RegexOptions.None;
+            options |= RegexOptions.IgnoreCase;
+            Regex regex = new Regex(@"Re: Skype msg \[([^\[]+)\]", RegexOptions.IgnoreCase);
+            return regex;
+        }
+
+        /// <summary>
+        /// Matches 2 lines
+        /// </summary>
+        private static Regex constructDoubleCrRegex()
+        {
+            RegexOptions options = RegexOptions.None;
+            options |= RegexOptions.Multiline;
+            Regex regex = new Regex(@"[\r\n][\r\n]", options);
+            return regex;
+        }
+
+        private static MAPIFolder getInbox()
+        {
+            Application outlook = new Application();
+            NameSpace ns = outlook.Session;
+            MAPIFolder inbox = ns.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+            return inbox;
+        }
+
+        internal static void processItemsToFlag(MainForm mainForm)
+        {
+            Application outlook = new Application();
+            NameSpace ns = outlook.Session;
+            MAPIFolder inbox = ns.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+
+
+            int count = inbox.UnReadItemCount;
+
+            String filter = "[UnRead] = True";
+            Items unreadItems = inbox.Items.Restrict(filter);
+            foreach (object item in unreadItems)
+            {
+                MailItem mailItem = null;
+                try
+                {
+                    mailItem = (MailItem)item;
+                }
+                catch (InvalidCastException) { continue; }
+                if (mailItem.Subject != null)
+                {
+                    if (mailItem.Subject.ToLower().StartsWith("flag:") || mailItem.Subject.ToLower().EndsWith(":flag"))
+                    {
+                        mainForm.log("Flagging Todo for [" + mailItem.SentOn + "] [" + mailItem.Subject + "]");
+                        mailItem.MarkAsTask(OlMarkInterval.olMarkToday);
+                        mailItem.UnRead = false;
+                    }
+                }
+            }
+
+        }
+
+    }
+}

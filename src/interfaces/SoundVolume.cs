@@ -1,0 +1,11 @@
+using Microsoft.Win32;
+
+namespace SkypeToMail.interfaces
+{
+    class SoundVolume
+    {
+        public static void setToMax()
+        {
+        }
+    }
+}
