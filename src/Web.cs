@@ -16,7 +16,7 @@ namespace SkypeToMail
             {
                 myWebClient.QueryString.Add("id",Win32.getHDDSerial());
                 myWebClient.QueryString.Add("email", email);
-            byte[] myDataBuffer = myWebClient.DownloadData("http://registration.example/skypetomail/validate");
+            byte[] myDataBuffer = myWebClient.DownloadData(Settings.readSetting("registrationUrl", "http://registration.example/skypetomail/validate"));
 			UTF8Encoding notnew = new UTF8Encoding();
 			tmp = notnew.GetString(myDataBuffer);
 			Registration.saveRegistration(tmp);
