@@ -95,7 +95,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public bool UnRead
         {
-            get { return bool.Parse(Get("UnRead")); }
             set { Put("UnRead", value.ToString()); Save(); }
         }
 
