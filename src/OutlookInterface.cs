@@ -16,8 +16,8 @@ namespace SkypeToMail
             if (inbox.Items.Count > 0)
             {
                 //get the last message and read its body
-                MailItem newMail = (MailItem)inbox.Items.GetLast();
-                string body = newMail.Body;
+                MailItem newMail = inbox.Items.GetLast() as MailItem;
+                string body = newMail != null ? newMail.Body : null;
                 valid = true;
 
             }
@@ -78,7 +78,7 @@ namespace SkypeToMail
         {
             RegexOptions options = RegexOptions.None;
             options |= RegexOptions.Multiline;
-            Regex regex = new Regex(@"[\r\n][\r\n]", options);
+            Regex regex = new Regex(@"\r?\n\r?\n", options);
             return regex;
         }
 

@@ -36,10 +36,11 @@ public class JobTests
     {
         string reply = Mail("1", "Re: Skype msg [bob]", "See you at five\n\nbob wrote:\n> when?");
         string other = Mail("2", "Lunch", "Anyone?");
+        Mail("3", "Re: Skype msg [carol]", "Fine, thanks\r\nAnd you?\r\n\r\ncarol wrote:");
 
         new MainForm().timer_Tick(null, EventArgs.Empty);
 
-        Assert.Equal("bob: See you at five\n", File.ReadAllText(Path.Combine(chat, "sent.txt")));
+        Assert.Equal("bob: See you at five\ncarol: Fine, thanks\r\nAnd you?\n", File.ReadAllText(Path.Combine(chat, "sent.txt")));
         Assert.Contains("UnRead: False", File.ReadAllText(reply));
         Assert.DoesNotContain("UnRead: False", File.ReadAllText(other));
     }
