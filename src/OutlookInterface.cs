@@ -65,39 +65,25 @@ namespace SkypeToMail
 
         private static Regex constructUsernameRegex()
         {
-            RegexOptions options = RegexOptions.None;
-            options |= RegexOptions.IgnoreCase;
-            Regex regex = new Regex(@"Re: Skype msg \[([^\[]+)\]", RegexOptions.IgnoreCase);
-            return regex;
+            return new Regex(@"Re: Skype msg \[([^\[]+)\]", RegexOptions.IgnoreCase);
         }
 
         /// <summary>
-        /// Matches 2 lines
+        /// Matches a blank line: two line breaks in a row
         /// </summary>
         private static Regex constructDoubleCrRegex()
         {
-            RegexOptions options = RegexOptions.None;
-            options |= RegexOptions.Multiline;
-            Regex regex = new Regex(@"\r?\n\r?\n", options);
-            return regex;
+            return new Regex(@"\r?\n\r?\n", RegexOptions.Multiline);
         }
 
         private static MAPIFolder getInbox()
         {
-            Application outlook = new Application();
-            NameSpace ns = outlook.Session;
-            MAPIFolder inbox = ns.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
-            return inbox;
+            return new Application().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
         }
 
         internal static void processItemsToFlag(MainForm mainForm)
         {
-            Application outlook = new Application();
-            NameSpace ns = outlook.Session;
-            MAPIFolder inbox = ns.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
-
-
-            int count = inbox.UnReadItemCount;
+            MAPIFolder inbox = getInbox();
 
             String filter = "[UnRead] = True";
             Items unreadItems = inbox.Items.Restrict(filter);
