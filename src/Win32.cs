@@ -24,11 +24,11 @@ namespace SkypeToMail
 
         public static uint GetIdleTime()
         {
-            LASTINPUTINFO lastInPut = new LASTINPUTINFO();
-            lastInPut.cbSize = (uint)Marshal.SizeOf(lastInPut);
-            GetLastInputInfo(ref lastInPut);
+            LASTINPUTINFO lastInput = new LASTINPUTINFO();
+            lastInput.cbSize = (uint)Marshal.SizeOf(lastInput);
+            GetLastInputInfo(ref lastInput);
 
-            return ((uint)Environment.TickCount - lastInPut.dwTime);
+            return ((uint)Environment.TickCount - lastInput.dwTime);
         }
 
         /// <summary>
@@ -75,13 +75,13 @@ namespace SkypeToMail
         public static bool isProcessRunning(String name)
         {
             System.Diagnostics.Process[] procs = System.Diagnostics.Process.GetProcesses();
-            String tmp = name.ToLower();
+            String lowerName = name.ToLower();
             Boolean isRunning = false;
             for (int i = 0; i < procs.Length; i++)
             {
                 string pname = procs[i].ProcessName.ToLower();
                 Console.WriteLine(pname);
-                if (pname.Equals(tmp))
+                if (pname.Equals(lowerName))
                 {
                     isRunning = true;
                     break;
