@@ -11,12 +11,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class SkypeToMailTests
 {
     private readonly string inbox = Path.Combine(Path.GetTempPath(), "stm-inbox-" + Guid.NewGuid());
     private readonly string chat = Path.Combine(Path.GetTempPath(), "stm-chat-" + Guid.NewGuid());
 
-    public JobTests()
+    public SkypeToMailTests()
     {
         Registry.CurrentUser.DeleteSubKeyTree(@"Software\SkypeToMail", false);
         Environment.SetEnvironmentVariable("SKYPETOMAIL_INBOX", inbox);
